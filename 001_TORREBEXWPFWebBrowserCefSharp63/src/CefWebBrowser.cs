@@ -15,14 +15,14 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
     /// Carries the engine-side browser as well as the navigation flags, so a handler can reach the
     /// CefSharp instance that raised the change.
     /// </summary>
-    public class CefLoadingStateChangeEventArgs : LoadingStateChangeEventArgs
+    public class CefLoadingStateChangedEventArgs : LoadingStateChangeEventArgs
     {
         public CefSharp.IWebBrowser Browser
         {
             get; private set;
         }
 
-        public CefLoadingStateChangeEventArgs(CefSharp.IWebBrowser browser, bool isLoading, bool canGoBack, bool canGoForward) : base(isLoading, canGoBack, canGoForward)
+        public CefLoadingStateChangedEventArgs(CefSharp.IWebBrowser browser, bool isLoading, bool canGoBack, bool canGoForward) : base(isLoading, canGoBack, canGoForward)
         {
             Browser = browser;
         }
@@ -210,9 +210,9 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
         {
             if (LoadingStateChanged != null)
             {
-                // CanGoBack, CanGoForward and IsLoading are passed in this order and must match
+                // IsLoading, CanGoBack and CanGoForward are passed in this order and must match
                 // the parameter order of CefLoadingStateChangedEventArgs.
-                LoadingStateChanged.Invoke(sender, new CefLoadingStateChangedEventArgs(this, e.CanGoBack, e.CanGoForward, e.IsLoading));
+                LoadingStateChanged.Invoke(sender, new CefLoadingStateChangedEventArgs(_browser, e.IsLoading, e.CanGoBack, e.CanGoForward));
             }
         }
 

@@ -262,7 +262,7 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
             //ucf协议
             settings.RegisterScheme(new CefCustomScheme { SchemeName = CefSharpSchemeHandlerFactory.SchemeName, SchemeHandlerFactory = new CefSharpSchemeHandlerFactory() });
             
-            var browserProcessHandler = new BrowserProcessHandler();
+            var browserProcessHandler = new BrowserProcessHandler(CookiesPath);
             if (!Cef.Initialize(settings, performDependencyCheck: !DebuggingSubProcess, browserProcessHandler: browserProcessHandler))
             {
                 throw new Exception("Unable to Initialize Cef");

@@ -1,0 +1,8 @@
+namespace TORREBEX.WPF.WebBrowser
+{
+    public enum BrowserType
+    {
+        Chromium,
+        IE
+    }
+}
