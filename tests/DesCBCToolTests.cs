@@ -16,10 +16,11 @@ namespace Tests
         }
 
         [Fact]
-        public void DecodeOfNothingIsNullAndWithTheWrongKeyThrows()
+        public void DecodeOfNothingIsNullWithTheWrongKeyThrowsAndWithNoKeyUsesTheDefault()
         {
             Assert.Null(DesCBCTool.Decode(string.Empty, "YOURKEY8"));
             Assert.ThrowsAny<CryptographicException>(() => DesCBCTool.Decode("HilHgs9Suu69RnfdWMbB8A==", "12345678"));
+            Assert.Equal("hello world", DesCBCTool.Decode("HilHgs9Suu69RnfdWMbB8A==", null));
         }
     }
 }

@@ -31,6 +31,7 @@ namespace Tests
         [Theory]
         [InlineData(null, 200, "0123456789", null)]
         [InlineData("bytes=2-5", 206, "2345", "bytes 2-5/10")]
+        [InlineData("bytes=2-", 206, "23456789", "bytes 2-9/10")]
         public void UcfSchemeServesTheFileWholeOrByRange(string range, int status, string body, string contentRange)
         {
             var handler = _factory.Create(null, null, CefSharpSchemeHandlerFactory.SchemeName, null);
@@ -51,6 +52,9 @@ namespace Tests
             int bytesRead;
             Assert.True(handler.ReadResponse(data, out bytesRead, callback));
             Assert.Equal(body, Encoding.ASCII.GetString(data.ToArray()));
+
+            handler.Dispose();
+            File.Open(Path.Combine(_folder, "page.txt"), FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         [Fact]

@@ -581,11 +581,9 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
             return string.Empty;
         }
 
-        /// <summary>
-        /// Nothing is released here; the inner WebBrowser is left to its own lifetime.
-        /// </summary>
         public void Dispose()
         {
+            _browser.Dispose();
         }
     }
 }

@@ -39,6 +39,10 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
                 response.StatusText = "OK";
                 return;
             }
+            if (endPos == 0)
+            {
+                endPos = _stream.Length - 1;
+            }
             _stream.Seek(startPos, SeekOrigin.Begin);
             responseLength = Math.Min(_stream.Length, endPos + 1) - startPos;
             response.ResponseHeaders["Content-Range"] = string.Format("bytes {0}-{1}/{2}", startPos, endPos, _stream.Length);
@@ -107,6 +111,10 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
 
         public void Dispose()
         {
+            if (_stream != null)
+            {
+                _stream.Dispose();
+            }
         }
 
 

@@ -72,7 +72,7 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
                 if (!Environment.Is64BitProcess && Environment.Is64BitOperatingSystem)
                 {
                     key = Registry.LocalMachine.OpenSubKey(
-                        @"SOFTWARE\Wow6432Node\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION", true);
+                        @"SOFTWARE\Wow6432Node\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION");
                     if (key != null)
                     {
                         string value = Convert.ToString(key.GetValue(name));
@@ -89,7 +89,7 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
                 }
 
                 key = Registry.LocalMachine.OpenSubKey(
-                    @"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION", true);
+                    @"SOFTWARE\Microsoft\Internet Explorer\MAIN\FeatureControl\FEATURE_BROWSER_EMULATION");
                 if (key != null)
                 {
                     string value = Convert.ToString(key.GetValue(name));
@@ -205,7 +205,7 @@ namespace TORREBEX.WPF.WebBrowser.CefSharp63
             {
                 MultiThreadedMessageLoop = true,
                 FocusedNodeChangedEnabled = true,
-                RemoteDebuggingPort = 8088,
+                RemoteDebuggingPort = Debugging ? 8088 : 0,
                 LogFile = LogPath,
                 LogSeverity = this._logSeverity,
                 IgnoreCertificateErrors = this.IgnoreCertificateErrors,

@@ -44,12 +44,12 @@ namespace DesCBCHelper
                     return null;
                 }
 
-                if (!String.IsNullOrEmpty(key))
+                if (String.IsNullOrEmpty(key))
                 {
-                    _key = key;
+                    key = _key;
                 }
 
-                byte[] btKey = Encoding.ASCII.GetBytes(_key);
+                byte[] btKey = Encoding.ASCII.GetBytes(key);
                 byte[] btIV = Encoding.ASCII.GetBytes(_iv);
                 byte[] Byte_EncryptionString = Convert.FromBase64String(data);
 
@@ -79,12 +79,12 @@ namespace DesCBCHelper
         {
             try
             {
-                if (!String.IsNullOrEmpty(key))
+                if (String.IsNullOrEmpty(key))
                 {
-                    _key = key;
+                    key = _key;
                 }
 
-                byte[] btKey = Encoding.ASCII.GetBytes(_key);
+                byte[] btKey = Encoding.ASCII.GetBytes(key);
                 byte[] btIV = Encoding.ASCII.GetBytes(_iv);
 
                 DESCryptoServiceProvider objSymmetricAlgorithm = new DESCryptoServiceProvider();
